@@ -43,6 +43,28 @@ namespace WordSpeakAddIn
 			}
 		}
 
+		/// <summary>
+		/// Puts the six search and translate items on the named command bar, each once: the items
+		/// that an earlier call put there are replaced, and speakTime keeps the new ones' tags apart.
+		/// </summary>
+		private void MakeCommandBarAction(string commandBarName)
+		{
+			string[] captions = { "漢語網", "教育百科", "搜尋圖片", "搜尋影片", "中翻英", "英翻中" };
+			_CommandBarButtonEvents_ClickEventHandler[] handlers = { btnHanYuWan_Click, btnEduDic_Click, btnSearchPhoto_Click, btnSearchVideo_Click, btnTranslateCtoE_Click, btnTranslateEtoC_Click };
+			CommandBar cb = Globals.ThisAddIn.Application.CommandBars[commandBarName];
+			foreach (CommandBarControl control in cb.Controls.Cast<CommandBarControl>().Where(c => captions.Contains(c.Caption)).ToList())
+			{
+				control.Delete();
+			}
+			for (int i = 0; i < captions.Length; i++)
+			{
+				CommandBarButton button = (CommandBarButton)cb.Controls.Add(MsoControlType.msoControlButton, Type.Missing, Type.Missing, Type.Missing, true);
+				button.Caption = captions[i];
+				button.Tag = captions[i] + speakTime;
+				button.Click += new _CommandBarButtonEvents_ClickEventHandler(handlers[i]);
+			}
+		}
+
 		private void btnHanYuWan_Click(CommandBarButton Ctrl, ref bool CancelDefault)
 		{
 			// CancelDefault stays false, so Word still runs its own action for this menu button.
@@ -183,6 +205,55 @@ namespace WordSpeakAddIn
 		private bool checkBox1State;
 		public bool formMatchOnProducing;
 		private System.ComponentModel.IContainer components;
+
+		public RibbonSpeak()
+			: base(Globals.Factory.GetRibbonFactory())
+		{
+			InitializeComponent();
+		}
+
+		private void RibbonSpeak_Load(object sender, RibbonUIEventArgs e)
+		{
+			speaker = new System.Speech.Synthesis.SpeechSynthesizer();
+			speaker.SpeakStarted += new EventHandler<System.Speech.Synthesis.SpeakStartedEventArgs>(speaker_SpeakStarted);
+			speaker.SpeakCompleted += new EventHandler<System.Speech.Synthesis.SpeakCompletedEventArgs>(speaker_SpeakCompleted);
+			speaker.StateChanged += new EventHandler<System.Speech.Synthesis.StateChangedEventArgs>(speaker_StateChanged);
+			void addItem(RibbonDropDown dropDown, string label)
+			{
+				RibbonDropDownItem item = this.Factory.CreateRibbonDropDownItem();
+				item.Label = label;
+				dropDown.Items.Add(item);
+			}
+			// Both voice lists hold every installed voice, and both rate lists the rates -10 to 10.
+			foreach (System.Speech.Synthesis.InstalledVoice voice in speaker.GetInstalledVoices())
+			{
+				addItem(dropDown1, voice.VoiceInfo.Name);
+				addItem(dropDown3, voice.VoiceInfo.Name);
+			}
+			for (int rate = -10; rate <= 10; rate++)
+			{
+				addItem(dropDown4, rate.ToString());
+				addItem(dropDown5, rate.ToString());
+			}
+			//程序設定之讀取
+			this.dropDown1.SelectedItemIndex = WordSpeakAddIn.Properties.Settings.Default.chineseVoiceEngineIndex;
+			this.dropDown4.SelectedItemIndex = WordSpeakAddIn.Properties.Settings.Default.chineseVoiceRate;
+			this.dropDown3.SelectedItemIndex = WordSpeakAddIn.Properties.Settings.Default.englishVoiceEngineIndex;
+			this.dropDown5.SelectedItemIndex = WordSpeakAddIn.Properties.Settings.Default.englishVoiceRate;
+			this.spaceBreakChb.Checked = WordSpeakAddIn.Properties.Settings.Default.spaceBreak;
+			this.editBox2.Text = WordSpeakAddIn.Properties.Settings.Default.checkedStr;
+			this.checkBox9.Checked = WordSpeakAddIn.Properties.Settings.Default.boolRightClick;
+			// Zhuyin symbols and tone marks are read with the Chinese voice.
+			zuyinPattern = new Regex("[ㄅ-ㄩ˙ˊˇˋ]");
+			listRange = new List<Microsoft.Office.Interop.Word.Range>();
+			sndPlayer = new SoundPlayer();
+			tmpFilePath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "WordSpeakAddIn_lookupDic.txt");
+			frmLookupDictionary = new Form1();
+			spaceBreakChb_Click(null, null);
+			editBox2_TextChanged(null, null);
+			Globals.ThisAddIn.Application.WindowSelectionChange += new ApplicationEvents4_WindowSelectionChangeEventHandler(Application_WindowSelectionChange);
+			if (checkBox9.Checked) { funAddCustomRightClickMenu(); }
+		}
 
 		public void checkBox5_Click(object sender, RibbonControlEventArgs e)
 		{	
@@ -449,10 +520,12 @@ namespace WordSpeakAddIn
 				}
 			}
 
-			// These two RemoveAt calls are not guarded. They throw ArgumentOutOfRangeException if
-			// listRange holds fewer than two entries.
-			listRange.RemoveAt(listRange.Count - 1);
-			listRange.RemoveAt(listRange.Count - 1);
+			try
+			{
+				listRange.RemoveAt(listRange.Count - 1);
+				listRange.RemoveAt(listRange.Count - 1);
+			}
+			catch (Exception ex) { }
 			Globals.ThisAddIn.Application.Selection.GoTo(WdGoToItem.wdGoToPage, Type.Missing, currentPagerNum, Type.Missing);
 			//by default, the last setting of selection was the result end position of above codes performed.
 
@@ -468,6 +541,25 @@ namespace WordSpeakAddIn
 			});
 			progressThread.Start();
 			if (formerSpeakStatu) { checkBox9.Checked = true; checkBox9_Click(null, null); }
+		}
+
+		public void button4_Click(object sender, RibbonControlEventArgs e) //show or hide the text of text boxes
+		{
+			checkBox3.Checked = true;
+			if (Globals.ThisAddIn.Application.ActiveDocument.ProtectionType != WdProtectionType.wdNoProtection)
+			{
+				Globals.ThisAddIn.Application.ActiveDocument.Unprotect();
+			}
+			// A text box counts as shown or hidden by its first character.
+			foreach (Microsoft.Office.Interop.Word.Shape s in Globals.ThisAddIn.Application.ActiveDocument.Shapes)
+			{
+				if (s.TextFrame.TextRange.Font.Fill.Transparency == 0.0f) { s.TextFrame.TextRange.Font.Fill.Transparency = 1.0f; }
+				else { s.TextFrame.TextRange.Font.Fill.Transparency = 0.0f; }
+			}
+			if (checkBox1.Checked)
+			{
+				Globals.ThisAddIn.Application.ActiveDocument.Protect(WdProtectionType.wdAllowOnlyReading);
+			}
 		}
 
 		public void checkBox4_Click(object sender, RibbonControlEventArgs e)
@@ -1413,7 +1505,7 @@ namespace WordSpeakAddIn
 						str = str.formatStr().Substring(intermediateInt, 1);
 						// A box that holds a whole word (word mode) is spoken as the whole word,
 						// not as the single character at the offset.
-						if (btn.Text.Length > 1) { str = btn.getText().formatStr(); }
+						if (btn.getText().Length > 1) { str = btn.getText().formatStr(); }
 					}
 					else { str = btn.getText().formatStr(); }
 					if (Regex.IsMatch(str.formatStr(), @"[一-龥]") || zuyinPattern.IsMatch(str.formatStr()))
@@ -1901,7 +1993,7 @@ namespace WordSpeakAddIn
 									if (Globals.ThisAddIn.dictionaryTaskPane.Visible) { ((WebBrowser)Globals.ThisAddIn.dic_Doc_DicPane[Globals.ThisAddIn.Application.ActiveDocument].Control.Controls["webBrowser1"]).Navigate("https://tw.dictionary.yahoo.com/dictionary?p=" + result.Text.formatStr()); }
 								}
 							}
-							else if (checkBox4.Checked && (Regex.IsMatch(result.Text, @"^\[.*[\]\\s]$") || Regex.IsMatch(result.Text, @"^［.*[］\s]$")))//mark everything between [] or ［］
+							else if (checkBox4.Checked && (Regex.IsMatch(result.Text, @"^\[.*[\]\s]$") || Regex.IsMatch(result.Text, @"^［.*[］\s]$")))//mark everything between [] or ［］
 							{
 								result.SetRange(result.Start + 1, result.End - 1);
 								if (result.Font.Fill.Transparency == 0.0f) { result.Font.Fill.Transparency = 1.0f; }
@@ -2010,7 +2102,7 @@ namespace WordSpeakAddIn
 								if (Globals.ThisAddIn.dictionaryTaskPane.Visible) { ((WebBrowser)Globals.ThisAddIn.dic_Doc_DicPane[Globals.ThisAddIn.Application.ActiveDocument].Control.Controls["webBrowser1"]).Navigate("https://tw.dictionary.yahoo.com/dictionary?p=" + selStr.formatStr()); }
 							}
 						}
-						else if (checkBox4.Checked && (Regex.IsMatch(selStr, @"^\[.*[\]\\s]$") || Regex.IsMatch(selStr, @"^［.*[］\s]$"))) //mark everything between [] or ［］
+						else if (checkBox4.Checked && (Regex.IsMatch(selStr, @"^\[.*[\]\s]$") || Regex.IsMatch(selStr, @"^［.*[］\s]$"))) //mark everything between [] or ［］
 						{
 							// The document is unprotected again before the font change, in case
 							// protection came back during this handler.
@@ -2123,7 +2215,7 @@ namespace WordSpeakAddIn
 									if (Globals.ThisAddIn.dictionaryTaskPane.Visible) { ((WebBrowser)Globals.ThisAddIn.dic_Doc_DicPane[Globals.ThisAddIn.Application.ActiveDocument].Control.Controls["webBrowser1"]).Navigate("https://tw.dictionary.yahoo.com/dictionary?p=" + selStr.formatStr()); }
 								}
 							}
-							else if (checkBox4.Checked && (Regex.IsMatch(selStr, @"^\[.*[\]\\s]$") || Regex.IsMatch(selStr, @"^［.*[］\s]$"))) //mark everything between [] or ［］
+							else if (checkBox4.Checked && (Regex.IsMatch(selStr, @"^\[.*[\]\s]$") || Regex.IsMatch(selStr, @"^［.*[］\s]$"))) //mark everything between [] or ［］
 							{
 								if (Globals.ThisAddIn.Application.ActiveDocument.ProtectionType != WdProtectionType.wdNoProtection) { Globals.ThisAddIn.Application.ActiveDocument.Unprotect(); }
 								if (Sel.Range.Font.Fill.Transparency == 0.0f) { Sel.Range.Font.Fill.Transparency = 1.0f; }
