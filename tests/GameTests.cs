@@ -62,6 +62,7 @@ namespace WordSpeakAddIn.Tests
 		{
 			Session s = new Session();
 			s.Select(0, 13);
+			List<string> tiles = null;
 			List<Color> after = null;
 			Session.WithDialogs(() => s.Ribbon.button7.PerformClick(),
 				(Session.IsMessageBox, f => Session.Press(f, "Yes")),
@@ -69,12 +70,13 @@ namespace WordSpeakAddIn.Tests
 				{
 					FormMatch game = (FormMatch)f;
 					Session.Mouse(game.flowLayoutPanel1.Controls[0], "MouseDown");
-					Assert.Equal(new[] { "學", "校" }, Tiles(game).Select(t => t.getText()).OrderBy(t => t == "校"));
+					tiles = Tiles(game).Select(t => t.getText()).OrderBy(t => t == "校").ToList();
 					DropAll(game);
 					after = Targets(game).Select(t => t.ForeColor).ToList();
 					game.Close();
 				}),
 				(Session.IsMessageBox, f => Session.Press(f, "OK")));
+			Assert.Equal(new[] { "學", "校" }, tiles);
 			Assert.Equal(new[] { Color.Red, Color.Red }, after);
 			Assert.Equal(Chinese + "0: 小明", s.Spoken()[0]);
 		}
