@@ -27,7 +27,12 @@ namespace WordSpeakAddIn.Tests
 
 		public Session(string file = "lesson.docx", bool freshSettings = true)
 		{
-			if (freshSettings) { WordSpeakAddIn.Properties.Settings.Default.Reset(); }
+			if (freshSettings)
+			{
+				// Mono resets only what it has read: a read first makes Reset go back to the defaults.
+				WordSpeakAddIn.Properties.Settings.Default.boolRightClick.ToString();
+				WordSpeakAddIn.Properties.Settings.Default.Reset();
+			}
 			Console.SetOut(output);
 			Doc = Word.Documents.Open(Path.GetFullPath(file));
 			AddIn = new ThisAddIn(Word);
