@@ -61,7 +61,7 @@ namespace WordSpeakAddIn
 			};
 		}
 
-		private T add<T>(T control, string name, string text) where T : Control, new()
+		private T add<T>(T control, string name, string text) where T : Control
 		{
 			control.Name = name;
 			control.Text = text;
