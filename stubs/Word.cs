@@ -483,7 +483,7 @@ namespace Microsoft.Office.Interop.Word
 			Story story = selection.Story;
 			bool whole = selection.Start == 0 && selection.End == story.Count;
 			int from = selection.Start == selection.End || whole ? selection.Start : selection.End;
-			string text = string.Concat(story.Select(c => c.Text));
+			string text = new Range(story, 0, story.Count).Text;
 			Match m = new Regex(MatchWildcards ? Wildcards(Text) : Regex.Escape(Text)).Match(text, from);
 			Found = m.Success && m.Length > 0;
 			if (Found) { selection.Set(story, m.Index, m.Index + m.Length, null); }
