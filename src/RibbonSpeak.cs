@@ -203,6 +203,7 @@ namespace WordSpeakAddIn
 		internal RibbonCheckBox checkBox9;
 
 		private bool checkBox1State;
+		private System.Windows.Forms.Timer checkBox1Timer = new System.Windows.Forms.Timer { Interval = 500 };
 		public bool formMatchOnProducing;
 		private System.ComponentModel.IContainer components;
 
@@ -210,6 +211,7 @@ namespace WordSpeakAddIn
 			: base(Globals.Factory.GetRibbonFactory())
 		{
 			InitializeComponent();
+			checkBox1Timer.Tick += (s, e) => { checkBox1Timer.Stop(); checkBox1.Checked = checkBox1State; };
 		}
 
 		private void RibbonSpeak_Load(object sender, RibbonUIEventArgs e)
@@ -384,7 +386,7 @@ namespace WordSpeakAddIn
 			checkBox4.Checked = true;
 			// checkBox1 is saved and cleared so the many selections made below do not trigger
 			// reading or protection in the selection handler.
-			checkBox1State = checkBox1.Checked;
+			if (!checkBox1Timer.Enabled) { checkBox1State = checkBox1.Checked; }
 			checkBox1.Checked = false;
 
 			// Unprotect is called only when protection is on.
@@ -532,14 +534,10 @@ namespace WordSpeakAddIn
 			//button5_click method body end
 
 			if (checkBox1State) { try { Globals.ThisAddIn.Application.ActiveDocument.Protect(WdProtectionType.wdAllowOnlyReading); } catch (Exception ex) { } }
-			// checkBox1 is restored half a second later on a separate thread, so this method
-			// returns before checkBox1 changes back.
-			Thread progressThread = new Thread(() =>
-			{
-				Thread.Sleep(500);
-				checkBox1.Checked = checkBox1State;
-			});
-			progressThread.Start();
+			// checkBox1 is restored half a second later by a timer on this thread, so this method
+			// returns before checkBox1 changes back; another click before then restarts the wait.
+			checkBox1Timer.Stop();
+			checkBox1Timer.Start();
 			if (formerSpeakStatu) { checkBox9.Checked = true; checkBox9_Click(null, null); }
 		}
 
@@ -959,7 +957,7 @@ namespace WordSpeakAddIn
 				{
 				}
 			}
-			f2.Hide();
+			f2.Close();
 			// Without yellow-highlighted characters there is nothing to match, so the form is
 			// closed.
 			if (RibbonSpeak.matchGameTestCharDic.Count == 0)
@@ -1183,7 +1181,7 @@ namespace WordSpeakAddIn
 				{
 				}
 			}
-			f2.Hide();
+			f2.Close();
 			if (RibbonSpeak.matchGameTestCharDic.Count == 0)
 			{
 				System.Windows.Forms.MessageBox.Show("你所選取的內容中，沒有任何字具有黃底色的高亮顯示，以做為生字測試之用，因此本測驗不具任何功用!");
@@ -1386,7 +1384,7 @@ namespace WordSpeakAddIn
 				{
 				}
 			}
-			f2.Hide(); 
+			f2.Close(); 
 			if (RibbonSpeak.matchGameTestCharDic.Count == 0)
 			{
 				System.Windows.Forms.MessageBox.Show("你所選取的內容中，沒有任何字具有黃底色的高亮顯示，以做為生字測試之用，因此本測驗不具任何功用!");
@@ -2542,7 +2540,7 @@ namespace WordSpeakAddIn
 			var formerSpeakStatu = checkBox9.Checked;
 			if (formerSpeakStatu) { checkBox9.Checked = false; checkBox9_Click(null, null); }
 			checkBox5.Checked = true;
-			checkBox1State = checkBox1.Checked;
+			if (!checkBox1Timer.Enabled) { checkBox1State = checkBox1.Checked; }
 			checkBox1.Checked = false;
 
 			if (Globals.ThisAddIn.Application.ActiveDocument.ProtectionType != WdProtectionType.wdNoProtection)
@@ -2689,12 +2687,8 @@ namespace WordSpeakAddIn
 
 			if (checkBox1State) { try { Globals.ThisAddIn.Application.ActiveDocument.Protect(WdProtectionType.wdAllowOnlyReading); } catch (Exception ex) { } }
 			// The same delayed restore as in button5.
-			Thread progressThread = new Thread(() =>
-			{
-				Thread.Sleep(500);
-				checkBox1.Checked = checkBox1State;
-			});
-			progressThread.Start();
+			checkBox1Timer.Stop();
+			checkBox1Timer.Start();
 			if (formerSpeakStatu) { checkBox9.Checked = true; checkBox9_Click(null, null); }
 		}
 
